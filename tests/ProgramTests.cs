@@ -1,0 +1,43 @@
+using System.IO;
+using Xunit;
+
+namespace Background_windows_storage_cleaner.Tests
+{
+    public class ProgramTests
+    {
+        [Fact]
+        public void ChosenFoldersAreCleanedAndReported()
+        {
+            using var program = new RunningProgram();
+            program.WaitFor("Do you want to clear local temp");
+            program.Press('x');
+            program.WaitFor("Invalid input. Please press y, n or b.");
+            program.Press('y');
+            program.WaitFor("Do you want to clear local low temp");
+            program.Press('n');
+            program.WaitFor("Do you want to clear C: temp");
+            program.Press('y');
+            program.WaitFor("Total items deleted: 4");
+
+            Assert.Contains("Total items deleted in local temp: 2", program.Output);
+            Assert.Contains("Total items deleted in C: temp: 2", program.Output);
+            Assert.Empty(Directory.GetFileSystemEntries(program.LocalTemp));
+            Assert.Empty(Directory.GetFileSystemEntries(program.CTemp));
+            Assert.Equal(2, Directory.GetFileSystemEntries(program.LocalLowTemp).Length);
+        }
+
+        [Fact]
+        public void BShowsTheLocationAndOpensItThenAsksAgain()
+        {
+            using var program = new RunningProgram();
+            program.WaitFor("Do you want to clear local temp");
+            program.Press('b');
+            program.WaitFor($@"The location of the local temp folder is C:\Users\{System.Environment.UserName}\AppData\Local\Temp");
+            program.WaitFor("left.tmp");
+            int asked = program.Output.LastIndexOf("Do you want to clear local temp");
+            Assert.True(asked > program.Output.IndexOf("The location of the local temp folder"));
+            program.Press('n');
+            program.WaitFor("Do you want to clear local low temp");
+        }
+    }
+}
