@@ -1,4 +1,6 @@
 using System.IO;
+using System.Text.RegularExpressions;
+using System.Threading;
 using Xunit;
 
 namespace Background_windows_storage_cleaner.Tests
@@ -38,6 +40,30 @@ namespace Background_windows_storage_cleaner.Tests
             Assert.True(asked > program.Output.IndexOf("The location of the local temp folder"));
             program.Press('n');
             program.WaitFor("Do you want to clear local low temp");
+        }
+
+        [Fact]
+        public void EachPassCleansWhatAppearedSinceTheStart()
+        {
+            using var program = new RunningProgram();
+            program.WaitFor("Do you want to clear local temp");
+            program.Press('y');
+            program.WaitFor("Do you want to clear local low temp");
+            program.Press('n');
+            program.WaitFor("Do you want to clear C: temp");
+            program.Press('n');
+            program.WaitFor("Failed to remove 0 total");
+
+            int put = program.Output.Length;
+            File.WriteAllText(Path.Combine(program.LocalTemp, "new.tmp"), "");
+            Directory.CreateDirectory(Path.Combine(program.LocalTemp, "newsub"));
+            for (int i = 0; i < 100 && Directory.GetFileSystemEntries(program.LocalTemp).Length > 0; i++)
+                Thread.Sleep(100);
+            Assert.Empty(Directory.GetFileSystemEntries(program.LocalTemp));
+            program.WaitFor(" total", program.Output.Length);
+
+            foreach (Match report in Regex.Matches(program.Output.Substring(put), @"Failed to remove \d+ on local temp"))
+                Assert.Equal("Failed to remove 0 on local temp", report.Value);
         }
     }
 }

@@ -22,18 +22,12 @@ namespace Background_windows_storage_cleaner
             bool CtempFolder;
             
             //Files
-            string[] tempFiles = Directory.GetFiles(tempFolderPath);
-            string[] tempFolders = Directory.GetDirectories(tempFolderPath);
             int localtempFiles = 0;
             int localtempFiles_CannotDelete = 0;
 
-            string[] localLOWTempFiles = Directory.GetFiles(localLOWTempFolderPath);
-            string[] localLOWTempFolders = Directory.GetDirectories(localLOWTempFolderPath);
             int localLOWtempFiles = 0;
             int localLOWtempFiles_CannotDelete = 0;
 
-            string[] CtempFiles = Directory.GetFiles(CtempFolderPath);
-            string[] CtempFolders = Directory.GetDirectories(CtempFolderPath);
             int CtempFiles_ = 0;
             int CtempFiles_CannotDelete = 0;
 
@@ -166,6 +160,13 @@ namespace Background_windows_storage_cleaner
             // Main loop
             while (true)
             {
+                string[] tempFiles = Directory.GetFiles(tempFolderPath);
+                string[] tempFolders = Directory.GetDirectories(tempFolderPath);
+                string[] localLOWTempFiles = Directory.GetFiles(localLOWTempFolderPath);
+                string[] localLOWTempFolders = Directory.GetDirectories(localLOWTempFolderPath);
+                string[] CtempFiles = Directory.GetFiles(CtempFolderPath);
+                string[] CtempFolders = Directory.GetDirectories(CtempFolderPath);
+
                 // Calculate the time spent since the start of the program
                 DateTime currentTime = DateTime.Now;
                 TimeSpan timeSpent = currentTime - startTime;
