@@ -29,6 +29,23 @@ namespace Background_windows_storage_cleaner.Tests
         }
 
         [Fact]
+        public void MissingFoldersAreSkippedWhetherChosenOrNot()
+        {
+            using var program = new RunningProgram();
+            Directory.Delete(program.LocalLowTemp, true);
+            Directory.Delete(program.CTemp, true);
+            program.WaitFor("Do you want to clear local temp");
+            program.Press('y');
+            program.WaitFor("Do you want to clear local low temp");
+            program.Press('n');
+            program.WaitFor("Do you want to clear C: temp");
+            program.Press('y');
+            program.WaitFor("Failed to remove 0 total");
+
+            Assert.Contains("Total items deleted: 2", program.Output);
+        }
+
+        [Fact]
         public void BShowsTheLocationAndOpensItThenAsksAgain()
         {
             using var program = new RunningProgram();

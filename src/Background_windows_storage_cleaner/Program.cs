@@ -160,12 +160,12 @@ namespace Background_windows_storage_cleaner
             // Main loop
             while (true)
             {
-                string[] tempFiles = Directory.GetFiles(tempFolderPath);
-                string[] tempFolders = Directory.GetDirectories(tempFolderPath);
-                string[] localLOWTempFiles = Directory.GetFiles(localLOWTempFolderPath);
-                string[] localLOWTempFolders = Directory.GetDirectories(localLOWTempFolderPath);
-                string[] CtempFiles = Directory.GetFiles(CtempFolderPath);
-                string[] CtempFolders = Directory.GetDirectories(CtempFolderPath);
+                string[] tempFiles = Directory.Exists(tempFolderPath) ? Directory.GetFiles(tempFolderPath) : Array.Empty<string>();
+                string[] tempFolders = Directory.Exists(tempFolderPath) ? Directory.GetDirectories(tempFolderPath) : Array.Empty<string>();
+                string[] localLOWTempFiles = Directory.Exists(localLOWTempFolderPath) ? Directory.GetFiles(localLOWTempFolderPath) : Array.Empty<string>();
+                string[] localLOWTempFolders = Directory.Exists(localLOWTempFolderPath) ? Directory.GetDirectories(localLOWTempFolderPath) : Array.Empty<string>();
+                string[] CtempFiles = Directory.Exists(CtempFolderPath) ? Directory.GetFiles(CtempFolderPath) : Array.Empty<string>();
+                string[] CtempFolders = Directory.Exists(CtempFolderPath) ? Directory.GetDirectories(CtempFolderPath) : Array.Empty<string>();
 
                 // Calculate the time spent since the start of the program
                 DateTime currentTime = DateTime.Now;
