@@ -22,13 +22,13 @@ namespace Background_windows_storage_cleaner
             bool CtempFolder;
             
             //Files
-            int localtempFiles = 0;
+            int localtempFiles_Deleted = 0;
             int localtempFiles_CannotDelete = 0;
 
-            int localLOWtempFiles = 0;
+            int localLOWtempFiles_Deleted = 0;
             int localLOWtempFiles_CannotDelete = 0;
 
-            int CtempFiles_ = 0;
+            int CtempFiles_Deleted = 0;
             int CtempFiles_CannotDelete = 0;
 
             //--------------------------------------------------------------------------------------
@@ -182,7 +182,7 @@ namespace Background_windows_storage_cleaner
                         try
                         {
                             File.Delete(s);
-                            localtempFiles++;
+                            localtempFiles_Deleted++;
                         }
                         catch (Exception ex)
                         {
@@ -195,7 +195,7 @@ namespace Background_windows_storage_cleaner
                         try
                         {
                             Directory.Delete(sf, true); // Set the second parameter to true to delete non-empty directories
-                            localtempFiles++;
+                            localtempFiles_Deleted++;
                         }
                         catch (Exception ex)
                         {
@@ -212,7 +212,7 @@ namespace Background_windows_storage_cleaner
                         try
                         {
                             File.Delete(s);
-                            localLOWtempFiles++;
+                            localLOWtempFiles_Deleted++;
                         }
                         catch (Exception ex)
                         {
@@ -225,7 +225,7 @@ namespace Background_windows_storage_cleaner
                         try
                         {
                             Directory.Delete(sf, true); // Set the second parameter to true to delete non-empty directories
-                            localLOWtempFiles++;
+                            localLOWtempFiles_Deleted++;
                         }
                         catch (Exception ex)
                         {
@@ -242,7 +242,7 @@ namespace Background_windows_storage_cleaner
                         try
                         {
                             File.Delete(s);
-                            CtempFiles_++;
+                            CtempFiles_Deleted++;
                         }
                         catch (Exception ex)
                         {
@@ -255,7 +255,7 @@ namespace Background_windows_storage_cleaner
                         try
                         {
                             Directory.Delete(sf, true); // Set the second parameter to true to delete non-empty directories
-                            CtempFiles_++;
+                            CtempFiles_Deleted++;
                         }
                         catch (Exception ex)
                         {
@@ -269,12 +269,12 @@ namespace Background_windows_storage_cleaner
                 // Clear the console
                 Console.Clear();
 
-                int TotalcompleteDeleted = localtempFiles + localLOWtempFiles + CtempFiles_;
+                int TotalcompleteDeleted = localtempFiles_Deleted + localLOWtempFiles_Deleted + CtempFiles_Deleted;
                 int TotalFailedTorDelete = localtempFiles_CannotDelete + localLOWtempFiles_CannotDelete + CtempFiles_CannotDelete;
 
-                Logs.Log.Success($"Total items deleted in local temp: {localtempFiles}");
-                Logs.Log.Success($"Total items deleted in local low temp: {localLOWtempFiles}");
-                Logs.Log.Success($"Total items deleted in C: temp: {CtempFiles_}");
+                Logs.Log.Success($"Total items deleted in local temp: {localtempFiles_Deleted}");
+                Logs.Log.Success($"Total items deleted in local low temp: {localLOWtempFiles_Deleted}");
+                Logs.Log.Success($"Total items deleted in C: temp: {CtempFiles_Deleted}");
                 Logs.Log.Success($"Total items deleted: {TotalcompleteDeleted}");
                 Logs.Log.Error($"Failed to remove {localtempFiles_CannotDelete} on local temp");
                 Logs.Log.Error($"Failed to remove {localLOWtempFiles_CannotDelete} on local low temp");
@@ -287,9 +287,9 @@ namespace Background_windows_storage_cleaner
                 Console.WriteLine(timeSpent);
                 Console.ResetColor();
 
-                localtempFiles = 0;
-                localLOWtempFiles = 0;
-                CtempFiles_ = 0;
+                localtempFiles_Deleted = 0;
+                localLOWtempFiles_Deleted = 0;
+                CtempFiles_Deleted = 0;
 
                 localtempFiles_CannotDelete = 0;
                 localLOWtempFiles_CannotDelete = 0;
