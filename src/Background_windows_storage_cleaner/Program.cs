@@ -270,7 +270,7 @@ namespace Background_windows_storage_cleaner
                 Console.Clear();
 
                 int TotalcompleteDeleted = localtempFiles_Deleted + localLOWtempFiles_Deleted + CtempFiles_Deleted;
-                int TotalFailedTorDelete = localtempFiles_CannotDelete + localLOWtempFiles_CannotDelete + CtempFiles_CannotDelete;
+                int TotalFailedToDelete = localtempFiles_CannotDelete + localLOWtempFiles_CannotDelete + CtempFiles_CannotDelete;
 
                 Logs.Log.Success($"Total items deleted in local temp: {localtempFiles_Deleted}");
                 Logs.Log.Success($"Total items deleted in local low temp: {localLOWtempFiles_Deleted}");
@@ -279,7 +279,7 @@ namespace Background_windows_storage_cleaner
                 Logs.Log.Error($"Failed to remove {localtempFiles_CannotDelete} on local temp");
                 Logs.Log.Error($"Failed to remove {localLOWtempFiles_CannotDelete} on local low temp");
                 Logs.Log.Error($"Failed to remove {CtempFiles_CannotDelete} on C: temp");
-                Logs.Log.Error($"Failed to remove {TotalFailedTorDelete} total");
+                Logs.Log.Error($"Failed to remove {TotalFailedToDelete} total");
 
 
                 // Print the time spent in cyan
